@@ -235,9 +235,9 @@ public class CirleGenerator : MonoBehaviour
 
         // Also undoes the 0.99 or 0.98 left by a previous game over or by the Escape pause.
         Time.timeScale = 1;
-        // Each call starts a new coroutine, and overlapping coroutines would both write the
-        // speeds.
-        StartCoroutine(SpeedTimer());
+        // Stops the timer of an earlier Play, so only one coroutine writes the speeds.
+        StopCoroutine("SpeedTimer");
+        StartCoroutine("SpeedTimer");
     }
 
     public void Yes()
@@ -317,7 +317,7 @@ public class CirleGenerator : MonoBehaviour
     }
     /// <summary>
     /// Raises ball and ring-spin speed in steps; the waits add up, so the last step comes about
-    /// 1005 seconds into a run. Before Play both speeds are 0, so nothing moves.
+    /// 1400 seconds into a run. Before Play both speeds are 0, so nothing moves.
     /// </summary>
     public IEnumerator SpeedTimer()
     {

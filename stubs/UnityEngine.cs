@@ -159,6 +159,22 @@ namespace UnityEngine
             Engine.Resume(routine);
         }
 
+        List<(string name, IEnumerator routine)> named = new List<(string, IEnumerator)>();
+
+        public void StartCoroutine(string methodName)
+        {
+            IEnumerator routine = (IEnumerator)Engine.Send(this, methodName, null);
+            named.Add((methodName, routine));
+            StartCoroutine(routine);
+        }
+
+        // Stops the coroutines that StartCoroutine(methodName) started on this behaviour.
+        public void StopCoroutine(string methodName)
+        {
+            named.FindAll(n => n.name == methodName).ForEach(n => Engine.Stop(n.routine));
+            named.RemoveAll(n => n.name == methodName);
+        }
+
         public static void print(object message)
         {
             Console.WriteLine(message);
@@ -170,10 +186,10 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         static List<(float due, IEnumerator routine)> waiting = new List<(float, IEnumerator)>();
 
-        internal static void Send(Component component, string methodName, object value)
+        internal static object Send(Component component, string methodName, object value)
         {
             MethodInfo method = component is MonoBehaviour ? component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
-            method?.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { value });
+            return method?.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { value });
         }
 
         internal static void Resume(IEnumerator routine)
@@ -183,6 +199,11 @@ namespace UnityEngine
                 WaitForSeconds wait = routine.Current as WaitForSeconds;
                 waiting.Add((Time.time + (wait == null ? 0 : wait.seconds), routine));
             }
+        }
+
+        internal static void Stop(IEnumerator routine)
+        {
+            waiting.RemoveAll(w => w.routine == routine);
         }
 
         internal static void Forget(Transform transform)

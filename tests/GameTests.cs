@@ -187,6 +187,11 @@ public class GameTests
         Do("click Play");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("none", Player.Panel());
+        // Play starts the speed timer afresh; the one from before the pause steps no more.
+        Do("wait 14.5");
+        z = BallZ;
+        Do("wait 0.4");
+        Assert.Equal(8, BallZ - z, 0.01);
     }
 
     [Fact]
