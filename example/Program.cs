@@ -118,7 +118,7 @@ public static class Player
         }
         else if (command == "click" && buttons.Contains(arg))
         {
-            CirleGenerator.Instancee.gameObject.SendMessage(arg);
+            CirleGenerator.Instance.gameObject.SendMessage(arg);
             Frames(1);
         }
         else if (command == "drag" && number)
@@ -156,13 +156,13 @@ public static class Player
 
     public static string Panel()
     {
-        CirleGenerator game = CirleGenerator.Instancee;
+        CirleGenerator game = CirleGenerator.Instance;
         return game.MainMenuPanel1.activeSelf ? "menu" : game.ExitPanel1.activeSelf ? "exit" : game.GameOverPanel1.activeSelf ? "game over" : "none";
     }
 
     public static string Status()
     {
-        CirleGenerator game = CirleGenerator.Instancee;
+        CirleGenerator game = CirleGenerator.Instance;
         return string.Format(CultureInfo.InvariantCulture, "panel {0} | timeScale {1} | {2} | Coin {3} | Last {4} | ball z {5:0.##} | turn {6:0.##} | sound {7}",
             Panel(), Time.timeScale, Label("Top"), Label("Coin"), Label("Last"), GameObject.Find("Sphere").transform.position.z,
             GameObject.Find("GameObjectR").transform.eulerAngles.z, game.SoundButton.GetComponent<Image>().sprite.name);

@@ -16,12 +16,12 @@ public class CirleGenerator : MonoBehaviour
     /// Set in Awake so other scripts can reach it from their Start; a second instance would
     /// overwrite it.
     /// </summary>
-    static CirleGenerator instancee = null;
-    public static CirleGenerator Instancee
+    static CirleGenerator instance = null;
+    public static CirleGenerator Instance
     {
         get
         {
-            return instancee;
+            return instance;
         }
     }
     public int ballrotation;
@@ -38,7 +38,7 @@ public class CirleGenerator : MonoBehaviour
 
     void Awake()        // its calling before Start. (For Singleton)
     {
-        instancee = this;
+        instance = this;
     }
 
 

@@ -32,7 +32,7 @@ public class ColliderA : MonoBehaviour
             {
                 transform.GetChild(0).transform.gameObject.SetActive(true);
 
-                CirleGenerator.Instancee.GameOver();
+                CirleGenerator.Instance.GameOver();
 
                 Destroy(GameObject.Find("Particle System"));
                 Destroy(GameObject.Find("Particle System (1)"));
@@ -73,8 +73,8 @@ public class ColliderA : MonoBehaviour
                 CirleGenerator.currdiamonds++;
                 PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + 1);
                 // Moves the same gem 120 units ahead rather than destroying it.
-                CirleGenerator.Instancee.DiamondS();
-                CirleGenerator.Instancee.DiamondSSound();
+                CirleGenerator.Instance.DiamondS();
+                CirleGenerator.Instance.DiamondSSound();
                 // acd flashes for 0.2 scaled seconds.
                 Invoke("acdOFF",0.2f);
                 acd.SetActive(true);

@@ -17,7 +17,7 @@ public class GameTests
         Player.Load();
     }
 
-    static CirleGenerator Game => CirleGenerator.Instancee;
+    static CirleGenerator Game => CirleGenerator.Instance;
     static GameObject Ball => GameObject.Find("Sphere");
     static float BallZ => Ball.transform.position.z;
     static Transform Gem => GameObject.Find("diamond").transform;
