@@ -25,7 +25,7 @@ public class CirleGenerator : MonoBehaviour
         }
     }
     public int ballrotation;
-    GameObject E1, R1;
+    GameObject EmptySphere, Rotator;
     GameObject Sphere;
     GameObject Direction;
     int posZ = 0;
@@ -114,9 +114,9 @@ public class CirleGenerator : MonoBehaviour
 
         Diamond = GameObject.Find("diamond");
 
-        E1 = GameObject.Find("EmptySphere");
+        EmptySphere = GameObject.Find("EmptySphere");
 
-        R1 = GameObject.Find("GameObjectR");
+        Rotator = GameObject.Find("GameObjectR");
 
         Sphere = GameObject.Find("Sphere");
 
@@ -388,7 +388,7 @@ public class CirleGenerator : MonoBehaviour
                 delta = Input.mousePosition - lastPos;
                 // The drag is scaled by frame time so the turn speed depends less on frame rate.
                 zValue = (delta.x * Time.deltaTime) * TouchSpeed;
-                R1.transform.Rotate(0, 0, zValue);
+                Rotator.transform.Rotate(0, 0, zValue);
 
                 lastPos = Input.mousePosition;
 
@@ -440,7 +440,7 @@ public class CirleGenerator : MonoBehaviour
 
         if (Time.timeScale == 1)
         {
-            E1.transform.Translate(0, 0, speedofBall * Time.deltaTime);
+            EmptySphere.transform.Translate(0, 0, speedofBall * Time.deltaTime);
             // Total tunnel length; a ring left 10 units behind the ball jumps forward by it, to
             // just past the last ring.
             float TotalChild = transform.childCount * 10;
