@@ -31,9 +31,9 @@ public class CirleGenerator : MonoBehaviour
     int posZ = 0;
     float speedofBall;
     float speedofCubes;
-    int SecretRandom;
-    int secretCounter;
-    int randomnumber = 1;
+    int colour;
+    int colourCounter;
+    int ringMaterial = 1;
     
 
     void Awake()        // its calling before Start. (For Singleton)
@@ -84,32 +84,32 @@ public class CirleGenerator : MonoBehaviour
         {
             PlayerPrefs.SetInt("LastScores", 0);
         }
-        // secretCounter counts recycled rings; at 20 it resets and a new colour index is drawn, so
+        // colourCounter counts recycled rings; at 20 it resets and a new colour index is drawn, so
         // each colour lasts for about 21 ring recycles.
-        secretCounter = 0;
+        colourCounter = 0;
         PlayerPrefs.SetInt("LastScores", 0);
 
         // Range(3, 11) is exclusive at the top, so this picks material "circlemat/3" to
         // "circlemat/10"; materials 1 and 2 are kept for the ring bodies.
-        SecretRandom = UnityEngine.Random.Range(3, 11);
+        colour = UnityEngine.Random.Range(3, 11);
 
         for (int j = 0; j < transform.childCount; j++)
         {
 
             for (int y = 0; y < transform.GetChild(j).transform.childCount; y++)
             {
-                Material m1 = Resources.Load("circlemat/" + SecretRandom) as Material;
+                Material m1 = Resources.Load("circlemat/" + colour) as Material;
                 transform.GetChild(j).transform.GetChild(y).GetComponent<MeshRenderer>().material = m1;
             }
         }
-        if (secretCounter != 20)
+        if (colourCounter != 20)
         {
-            secretCounter++;
+            colourCounter++;
         }
-        else if (secretCounter == 20)
+        else if (colourCounter == 20)
         {
-            secretCounter = 0;
-            SecretRandom = UnityEngine.Random.Range(3, 11);
+            colourCounter = 0;
+            colour = UnityEngine.Random.Range(3, 11);
         }
 
         Diamond = GameObject.Find("diamond");
@@ -129,16 +129,16 @@ public class CirleGenerator : MonoBehaviour
         {
             if (changed)
             {
-                randomnumber = 1;
+                ringMaterial = 1;
                 changed = false;
             }
             else
             {
-                randomnumber = 2;
+                ringMaterial = 2;
                 changed = true;
             }
 
-            Material m = Resources.Load("circlemat/" + randomnumber) as Material;
+            Material m = Resources.Load("circlemat/" + ringMaterial) as Material;
             transform.GetChild(i).transform.gameObject.GetComponent<MeshRenderer>().material = m;
 
             transform.GetChild(i).transform.position = new Vector3(0, 0, posZ);
@@ -455,17 +455,17 @@ public class CirleGenerator : MonoBehaviour
 
                     for (int y = 0; y < transform.GetChild(i).transform.childCount; y++)
                     {
-                        Material m1 = Resources.Load("circlemat/" + SecretRandom) as Material;
+                        Material m1 = Resources.Load("circlemat/" + colour) as Material;
                         transform.GetChild(i).transform.GetChild(y).GetComponent<MeshRenderer>().material = m1;
                     }
-                    if (secretCounter != 20)
+                    if (colourCounter != 20)
                     {
-                        secretCounter++;
+                        colourCounter++;
                     }
-                    else if (secretCounter == 20)
+                    else if (colourCounter == 20)
                     {
-                        secretCounter = 0;
-                        SecretRandom = UnityEngine.Random.Range(3, 11);
+                        colourCounter = 0;
+                        colour = UnityEngine.Random.Range(3, 11);
                     }
                     // This runs once per recycled ring, and the best score is updated from it in
                     // the block below.
