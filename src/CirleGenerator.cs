@@ -144,9 +144,9 @@ public class CirleGenerator : MonoBehaviour
             transform.GetChild(i).transform.position = new Vector3(0, 0, posZ);
             posZ = posZ + 10;
         }
-        // The score shown is tempCurrntscore / 2, so it starts at 1 and rises by one for every two
+        // The score shown is tempCurrentScore / 2, so it starts at 1 and rises by one for every two
         // recycled rings.
-        tempCurrntscore = 1;
+        tempCurrentScore = 1;
         currdiamonds = 0;
 
         AudioListener.volume = 1;
@@ -469,8 +469,8 @@ public class CirleGenerator : MonoBehaviour
                     }
                     // This runs once per recycled ring, and the best score is updated from it in
                     // the block below.
-                    tempCurrntscore = tempCurrntscore + 1;
-                    PlayerPrefs.SetInt("LastScores", tempCurrntscore / 2);
+                    tempCurrentScore = tempCurrentScore + 1;
+                    PlayerPrefs.SetInt("LastScores", tempCurrentScore / 2);
                 }
                 // Rings more than 60 units ahead are hidden and their Animator is stopped; within
                 // 50 units the Animator restarts and the rotation is reset each frame, which
@@ -536,7 +536,7 @@ public class CirleGenerator : MonoBehaviour
     /// </summary>
     public static int currdiamonds;
 
-    int tempCurrntscore;
+    int tempCurrentScore;
     bool changed;
 
     public void ShowAdOnGameOver()
