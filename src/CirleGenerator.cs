@@ -443,7 +443,7 @@ public class CirleGenerator : MonoBehaviour
             EmptySphere.transform.Translate(0, 0, speedofBall * Time.deltaTime);
             // Total tunnel length; a ring left 10 units behind the ball jumps forward by it, to
             // just past the last ring.
-            float TotalChild = transform.childCount * 10;
+            float tunnelLength = transform.childCount * 10;
             for (int i = 0; i < transform.childCount; i++)
             {
 
@@ -451,7 +451,7 @@ public class CirleGenerator : MonoBehaviour
 
                 if (transform.GetChild(i).transform.position.z < Sphere.transform.position.z - 10)
                 {
-                    transform.GetChild(i).transform.position = new Vector3(0, 0, transform.GetChild(i).transform.position.z + TotalChild);
+                    transform.GetChild(i).transform.position = new Vector3(0, 0, transform.GetChild(i).transform.position.z + tunnelLength);
 
                     for (int y = 0; y < transform.GetChild(i).transform.childCount; y++)
                     {
