@@ -276,9 +276,9 @@ public class CirleGenerator : MonoBehaviour
     {
 
         audioSource.PlayOneShot(SoundTickTick, 1f);
-        string t = " : ";
+        string subject = " : ";
 
-        string n = "https://play.google.com/store/apps/details?id=com.example.ballgame";
+        string storeLink = "https://play.google.com/store/apps/details?id=com.example.ballgame";
 
         // Builds an Android ACTION_SEND text intent through JNI; this works only on an Android
         // device.
@@ -290,9 +290,9 @@ public class CirleGenerator : MonoBehaviour
 
         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), t);
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
 
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), n);
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), storeLink);
 
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
