@@ -19,7 +19,7 @@ public class AdsManager : MonoBehaviour
         instance = this;
     }
 
-    public void S1_Heyzapp_Unity_StartApp()
+    public void S1_Heyzap_Unity_StartApp()
     {
         if (HZInterstitialAd.IsAvailable())
         {
@@ -31,7 +31,7 @@ public class AdsManager : MonoBehaviour
         }
     }
 
-    public void S2_Heyzapp_Unity_StartApp()
+    public void S2_Heyzap_Unity_StartApp()
     {
         if (HZVideoAd.IsAvailable())
         {

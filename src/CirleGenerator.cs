@@ -549,11 +549,11 @@ public class CirleGenerator : MonoBehaviour
             int a = UnityEngine.Random.Range(1, 3);
             if (a == 1)
             {
-                AdsManager.Instance.S1_Heyzapp_Unity_StartApp();
+                AdsManager.Instance.S1_Heyzap_Unity_StartApp();
             }
             if (a == 2)
             {
-                AdsManager.Instance.S2_Heyzapp_Unity_StartApp();
+                AdsManager.Instance.S2_Heyzap_Unity_StartApp();
             }
 
 
